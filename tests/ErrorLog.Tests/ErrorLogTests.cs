@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Lansano.Library.Component.ErrorLog;
 using Lansano.Library.Component.Utils;
@@ -36,6 +37,17 @@ namespace ErrorLogTests
         private static string[] Describe(IEnumerable<LogEntry> entries)
         {
             return entries.Select(e => $"{e.Id} {e.Priority} {e.Description}").ToArray();
+        }
+
+        private static Task LogOnAnotherThread(IErrorLog log)
+        {
+            return Task.Run(() =>
+            {
+                for (int i = 0; i < 100000; i++)
+                {
+                    log.Message("m", false);
+                }
+            });
         }
         #endregion
 
@@ -76,6 +88,19 @@ namespace ErrorLogTests
         }
 
         [Fact]
+        public async Task ReadingBack_WhileAnotherThreadLogsDoesNotFail()
+        {
+            IErrorLog log = new ErrorLog();
+            Task writer = LogOnAnotherThread(log);
+            while (!writer.IsCompleted)
+            {
+                log.GetMessages();
+                log.GetLog();
+            }
+            await writer;
+        }
+
+        [Fact]
         public void Collections_HoldSameEntriesRenumberedFromOne()
         {
             IErrorLog log = NewLog();
@@ -96,6 +121,20 @@ namespace ErrorLogTests
             Assert.Empty(log.GetLog());
             log.Error("again");
             Assert.Equal(new[] { "1 Error again" }, Describe(log.GetLog()));
+        }
+
+        [Fact]
+        public async Task Clear_WhileAnotherThreadLogsKeepsNumberingFromOne()
+        {
+            IErrorLog log = new ErrorLog();
+            Task writer = LogOnAnotherThread(log);
+            while (!writer.IsCompleted)
+            {
+                log.Clear();
+                List<LogEntry> entries = log.GetLog();
+                Assert.Equal(Enumerable.Range(1, entries.Count), entries.Select(e => e.Id));
+            }
+            await writer;
         }
 
         [Fact]

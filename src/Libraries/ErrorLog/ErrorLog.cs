@@ -243,9 +243,12 @@ namespace Lansano.Library.Component.ErrorLog
             int id = 1;
             ObservableCollection<LogEntry> collection = new ObservableCollection<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                foreach (LogEntry entry in m_log)
+                {
+                    collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                }
             }
             return collection;
         }
@@ -253,7 +256,10 @@ namespace Lansano.Library.Component.ErrorLog
         private List<LogEntry> GetLog()
         {
             List<LogEntry> list = new List<LogEntry>();
-            list.AddRange(m_log);
+            lock (syncLock)
+            {
+                list.AddRange(m_log);
+            }
             return list;
         }
 
@@ -262,11 +268,14 @@ namespace Lansano.Library.Component.ErrorLog
             int id = 1;
             ObservableCollection<LogEntry> collection = new ObservableCollection<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Message)
+                foreach (LogEntry entry in m_log)
                 {
-                    collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    if (entry.Priority == LogPriority.Message)
+                    {
+                        collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    }
                 }
             }
 
@@ -277,11 +286,14 @@ namespace Lansano.Library.Component.ErrorLog
         {
             List<LogEntry> list = new List<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Message)
+                foreach (LogEntry entry in m_log)
                 {
-                    list.Add(entry);
+                    if (entry.Priority == LogPriority.Message)
+                    {
+                        list.Add(entry);
+                    }
                 }
             }
 
@@ -293,11 +305,14 @@ namespace Lansano.Library.Component.ErrorLog
             int id = 1;
             ObservableCollection<LogEntry> collection = new ObservableCollection<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Warning)
+                foreach (LogEntry entry in m_log)
                 {
-                    collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    if (entry.Priority == LogPriority.Warning)
+                    {
+                        collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    }
                 }
             }
 
@@ -308,11 +323,14 @@ namespace Lansano.Library.Component.ErrorLog
         {
             List<LogEntry> list = new List<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Warning)
+                foreach (LogEntry entry in m_log)
                 {
-                    list.Add(entry);
+                    if (entry.Priority == LogPriority.Warning)
+                    {
+                        list.Add(entry);
+                    }
                 }
             }
 
@@ -324,11 +342,14 @@ namespace Lansano.Library.Component.ErrorLog
             int id = 1;
             ObservableCollection<LogEntry> collection = new ObservableCollection<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Error)
+                foreach (LogEntry entry in m_log)
                 {
-                    collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    if (entry.Priority == LogPriority.Error)
+                    {
+                        collection.Add(new LogEntry(id++, entry.Priority, entry.Description));
+                    }
                 }
             }
 
@@ -339,11 +360,14 @@ namespace Lansano.Library.Component.ErrorLog
         {
             List<LogEntry> list = new List<LogEntry>();
 
-            foreach (LogEntry entry in m_log)
+            lock (syncLock)
             {
-                if (entry.Priority == LogPriority.Error)
+                foreach (LogEntry entry in m_log)
                 {
-                    list.Add(entry);
+                    if (entry.Priority == LogPriority.Error)
+                    {
+                        list.Add(entry);
+                    }
                 }
             }
 
@@ -353,9 +377,12 @@ namespace Lansano.Library.Component.ErrorLog
 
         private LogEntry GetLastEntry()
         {
-            if (m_log.Count > 0)
+            lock (syncLock)
             {
-                return m_log[m_log.Count - 1];
+                if (m_log.Count > 0)
+                {
+                    return m_log[m_log.Count - 1];
+                }
             }
 
             return new LogEntry(0, LogPriority.Invalid, "");
@@ -363,11 +390,14 @@ namespace Lansano.Library.Component.ErrorLog
 
         private void Clear()
         {
-            m_count = 0;
-            m_errors = 0;
-            m_warnings = 0;
-            m_messages = 0;
-            m_log.Clear();
+            lock (syncLock)
+            {
+                m_count = 0;
+                m_errors = 0;
+                m_warnings = 0;
+                m_messages = 0;
+                m_log.Clear();
+            }
         }
         #endregion
 
